@@ -41,8 +41,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class TooltipAttribute : Attribute
     {
-        public TooltipAttribute(string tooltip) { this.tooltip = tooltip; }
-        public readonly string tooltip;
+        public TooltipAttribute(string tooltip) { }
     }
 }
 
@@ -51,7 +50,6 @@ namespace UnityEngine.Serialization
     [AttributeUsage(AttributeTargets.Field)]
     public sealed class FormerlySerializedAsAttribute : Attribute
     {
-        public FormerlySerializedAsAttribute(string oldName) { this.oldName = oldName; }
-        public string oldName { get; }
+        public FormerlySerializedAsAttribute(string oldName) { }
     }
 }
