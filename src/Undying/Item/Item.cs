@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.Serialization;
-using Undying;
 namespace Undying.Item
 {
     [Serializable]
